@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace ZALNERIO
+{
+	public class IAPCtrl : MonoBehaviour
+	{
+		public IAPCtrl() { }
+		private void Awake() { }
+
+		/// <summary>
+		/// The body is empty, so iapResult is never called.
+		/// </summary>
+		public static void BuyProduct(string productId, Action<bool> iapResult) { }
+	}
+}
