@@ -86,6 +86,7 @@ public class OS_CameraManage : MonoBehaviour {
         bgmainModule = bgParticle.main;
 
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRapidDrop, onPlayRapidDrop);
+        BaseManage<EventManage>.Manage.AddEventListener(EventKey.ChangeBackground, (obj) => setBgTexture((int)obj));
 
         if (BaseManage<FullScreenAdaptation>.Manage.isFullScreen)
         {

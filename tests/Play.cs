@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts a fresh game for each test: the stand-in's scene, time, input and prefs are cleared and the
+/// game's statics set back to default, then Main is loaded and a second of frames runs.
+/// </summary>
+static class Play
+{
+    public static StringWriter Log;
+
+    public static void Start(string profileJson = null, string prefsFile = null)
+    {
+        Engine.Reset();
+        MiliSdkUtil.NoAd = false;
+        foreach (var type in typeof(OS_GameManage).Assembly.GetTypes())
+            for (var t = type; t != null && t.Assembly == type.Assembly; t = t.BaseType)
+                if (!t.ContainsGenericParameters)
+                    foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsInitOnly && !f.IsLiteral)
+                            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        PlayerPrefs.Open(prefsFile);
+        if (profileJson != null) PlayerPrefs.SetString("OS_User", profileJson);
+        Log = new StringWriter();
+        Console.SetOut(Log);
+        Engine.Load("Main");
+        Engine.Step(60);
+    }
+
+    /// <summary>A returning player, in the lobby.</summary>
+    public static void StartInLobby(string profileFields = "") => Start("{\"isFirstLogin\":false" + profileFields + "}");
+
+    public static OS_GameManage Game => SingleClass<OS_GameManage>.Interface;
+    public static OS_ArenaManage Arena => OS_ArenaManage.Manage;
+    public static void Pass() => Program.Contact(-1);
+    public static void Hit(int segment) => Program.Contact(segment);
+    public static void Click(string path) => Program.Click(path);
+    public static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
+    public static bool Shown(string path) => GameObject.Find(path) != null;
+    public static Transform Ball => GameObject.Find("GameWorld/All/Ball").transform;
+
+    /// <summary>Lands on level 1's obstacle (segment 3 of its first parameter row) and waits for the death.</summary>
+    public static void Die(int segment = 3)
+    {
+        Hit(segment);
+        Engine.Step(60);
+    }
+
+    public static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+}
