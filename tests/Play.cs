@@ -35,7 +35,7 @@ static class Play
     }
 
     /// <summary>A returning player, in the lobby.</summary>
-    public static void StartInLobby(string profileFields = "") => Start("{\"isFirstLogin\":false" + profileFields + "}");
+    public static void StartInLobby(string profileFields = "") => Start("{\"isFirstLogin\":false,\"UserLanguage\":\"EN\"" + profileFields + "}");
 
     public static OS_GameManage Game => SingleClass<OS_GameManage>.Interface;
     public static OS_ArenaManage Arena => OS_ArenaManage.Manage;
