@@ -46,13 +46,18 @@ static class Play
     public static bool Shown(string path) => GameObject.Find(path) != null;
     public static Transform Ball => GameObject.Find("GameWorld/All/Ball").transform;
 
-    /// <summary>Lands on level 1's obstacle (segment 3 of its first parameter row) and waits for the death.</summary>
-    public static void Die(int segment = 3)
+    /// <summary>Lands on an obstacle of the lowest level still standing.</summary>
+    public static void HitObstacle()
     {
-        Hit(segment);
-        Engine.Step(60);
+        var level = Arena.surviveBuildingDic.OrderBy(p => p.Key).Select(p => p.Value)
+            .First(b => b.transform.Find("Collider").GetComponent<Collider>().enabled).transform.Find("Annulus");
+        var segments = Enumerable.Range(0, level.childCount).Select(level.GetChild).Where(t => t.gameObject.activeSelf).ToList();
+        Hit(segments.FindIndex(t => t.GetComponent<OS_Terrace>().terraceType == TerraceType.Obstacle));
     }
 
-    public static T Field<T>(object target, string name) =>
-        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+    public static void Die()
+    {
+        HitObstacle();
+        Engine.Step(60);
+    }
 }

@@ -91,14 +91,14 @@ public class PlayTests
             Engine.Step(5);
         }
         Assert.Equal(0.01f, Time.timeScale);
-        Play.Hit(1);
+        Play.HitObstacle();
         Assert.Equal(GameState.InGame, Play.Game.CurrentGameState);
 
         Engine.Step(200);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0f, bar.fillAmount);
         Play.Hit(0);
-        Play.Hit(1);
+        Play.HitObstacle();
         Assert.Equal(GameState.Stop, Play.Game.CurrentGameState);
     }
 
