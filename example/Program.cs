@@ -10,7 +10,7 @@ public static class Program
 {
     static void Main(string[] args)
     {
-        PlayerPrefs.Open(args.Length > 0 ? args[0] : "playerprefs.json");
+        Engine.OpenPrefs(args.Length > 0 ? args[0] : "playerprefs.json");
         Engine.Load("Main");
         Engine.Step(60);
         string line;

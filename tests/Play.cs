@@ -26,7 +26,7 @@ static class Play
                     foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsInitOnly && !f.IsLiteral)
                             f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        PlayerPrefs.Open(prefsFile);
+        Engine.OpenPrefs(prefsFile);
         if (profileJson != null) PlayerPrefs.SetString("OS_User", profileJson);
         Log = new StringWriter();
         Console.SetOut(Log);

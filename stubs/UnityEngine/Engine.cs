@@ -72,6 +72,9 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
+        /// <summary>Names the file that PlayerPrefs are read from and saved to (null: memory only).</summary>
+        public static void OpenPrefs(string path) => PlayerPrefs.Open(path);
+
         public static void SetMouse(bool held, Vector3 position)
         {
             Input.held = held;

@@ -23,11 +23,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is Component c)
-            {
-                var copy = Instantiate(c.gameObject);
-                return copy.components[c.gameObject.components.IndexOf(c)];
-            }
             var map = new Dictionary<Object, Object>();
             var root = Clone((GameObject)original, map);
             root.name = original.name + "(Clone)";
@@ -71,16 +66,10 @@ namespace UnityEngine
                 }
         }
 
+        /// <summary>Destroys a GameObject with its children (OnDestroy runs), at once.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj is Component c && !(c is Transform))
-            {
-                c.gameObject.components.Remove(c);
-                Engine.Dispose(c);
-                return;
-            }
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go == null) return;
+            if (!(obj is GameObject go)) return;
             go.transform.SetParent(null, false);
             Engine.Dispose(go);
         }
@@ -175,7 +164,6 @@ namespace UnityEngine
         public GameObject gameObject { get => m_GameObject; internal set { m_GameObject = value; } }
         public Transform transform => gameObject.transform;
         public new string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -235,7 +223,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent { get => m_Parent; set => SetParent(value); }
+        public Transform parent => m_Parent;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
