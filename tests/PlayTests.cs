@@ -103,6 +103,17 @@ public class PlayTests
     }
 
     [Fact]
+    public void ADragTurnsTheTowerWhilePlayingOnly()
+    {
+        Play.Start();
+        Program.Drag(100);
+        Assert.Equal(310f, Play.Arena.AllBuilding.localEulerAngles.y, 2);
+        Play.Die();
+        Program.Drag(100);
+        Assert.Equal(310f, Play.Arena.AllBuilding.localEulerAngles.y, 2);
+    }
+
+    [Fact]
     public void TheStopButtonPausesAndResumes()
     {
         Play.Start();

@@ -78,6 +78,7 @@ public class WindowTests
         Assert.False(Play.Shown("OS_Turntable"));
         Assert.True(Play.Shown("OS_ClearingUI"));
         Assert.False(OS_User.Mange.firstDieForEveryDay);
+        Assert.DoesNotContain("null AudioClip", Play.Log.ToString());
     }
 
     [Fact]
@@ -117,6 +118,7 @@ public class WindowTests
         Assert.Equal(7, Play.Arena.ToPoint);
         Assert.Equal("2", Play.Text("BattleUI/Main/Content/Level/Text"));
         Assert.Equal(new Color(1, 193 / 255f, 7 / 255f), OS_TerraceMaterialManage.Manage.getMaterial(TerraceMaterialType.Smashed).color);
+        Assert.DoesNotContain("null AudioClip", Play.Log.ToString());
     }
 
     [Fact]
