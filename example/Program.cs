@@ -56,14 +56,24 @@ public static class Program
         Console.WriteLine("tower turned to " + OS_ArenaManage.Manage.AllBuilding.localEulerAngles.y.ToString("0.#"));
     }
 
+    /// <summary>The level with the lowest tier whose pass collider is still enabled.</summary>
+    public static OS_Building LowestLevel() => OS_ArenaManage.Manage.surviveBuildingDic.OrderBy(p => p.Key).Select(p => p.Value)
+        .FirstOrDefault(b => b.transform.Find("Collider").GetComponent<Collider>().enabled);
+
+    /// <summary>The level's segments in place (pooled ones are inactive).</summary>
+    public static Transform[] Segments(OS_Building level)
+    {
+        var annulus = level.transform.Find("Annulus");
+        return Enumerable.Range(0, annulus.childCount).Select(annulus.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
+    }
+
     /// <summary>
-    /// Physics' part: the ball meets the level with the lowest tier whose pass collider is still
-    /// enabled: its pass collider (segment -1) or segment K, which it leaves a few frames later.
+    /// Physics' part: the ball meets the lowest level still standing: its pass collider (segment -1)
+    /// or segment K, which it leaves a few frames later.
     /// </summary>
     public static void Contact(int segment)
     {
-        var level = OS_ArenaManage.Manage.surviveBuildingDic.OrderBy(p => p.Key).Select(p => p.Value)
-            .FirstOrDefault(b => b.transform.Find("Collider").GetComponent<Collider>().enabled);
+        var level = LowestLevel();
         if (level == null) { Console.WriteLine("no level to meet"); return; }
         var ball = GameObject.Find("GameWorld/All/Ball");
         ball.transform.position = new Vector3(ball.transform.position.x, level.transform.position.y, ball.transform.position.z);
@@ -72,8 +82,7 @@ public static class Program
             collider = level.transform.Find("Collider").GetComponent<Collider>();
         else
         {
-            var annulus = level.transform.Find("Annulus");
-            var segments = Enumerable.Range(0, annulus.childCount).Select(annulus.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
+            var segments = Segments(level);
             if (segment >= segments.Length) { Console.WriteLine("level " + level.name + " has " + segments.Length + " segments"); return; }
             collider = segments[segment].Find("meshCollider").GetComponent<Collider>();
         }

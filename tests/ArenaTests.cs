@@ -4,12 +4,7 @@ using Xunit;
 
 public class ArenaTests
 {
-    static OS_Terrace[] Segments(OS_Building level)
-    {
-        var annulus = level.transform.Find("Annulus");
-        return Enumerable.Range(0, annulus.childCount).Select(annulus.GetChild)
-            .Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<OS_Terrace>()).ToArray();
-    }
+    static OS_Terrace[] Segments(OS_Building level) => Program.Segments(level).Select(t => t.GetComponent<OS_Terrace>()).ToArray();
 
     static Material MaterialOf(OS_Terrace segment) => segment.transform.Find("model").GetComponent<MeshRenderer>().sharedMaterial;
     static Material Shared(TerraceMaterialType type) => OS_TerraceMaterialManage.Manage.getMaterial(type);

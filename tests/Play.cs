@@ -49,9 +49,7 @@ static class Play
     /// <summary>Lands on an obstacle of the lowest level still standing.</summary>
     public static void HitObstacle()
     {
-        var level = Arena.surviveBuildingDic.OrderBy(p => p.Key).Select(p => p.Value)
-            .First(b => b.transform.Find("Collider").GetComponent<Collider>().enabled).transform.Find("Annulus");
-        var segments = Enumerable.Range(0, level.childCount).Select(level.GetChild).Where(t => t.gameObject.activeSelf).ToList();
+        var segments = Program.Segments(Program.LowestLevel()).ToList();
         Hit(segments.FindIndex(t => t.GetComponent<OS_Terrace>().terraceType == TerraceType.Obstacle));
     }
 
