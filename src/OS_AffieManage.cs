@@ -142,7 +142,7 @@ public class OS_AffieManage : SingleClass<OS_AffieManage>
                     scoreText.color = new Color(scoreText.color.r, scoreText.color.g, scoreText.color.b, i);
                     consecutive.color = new Color(consecutive.color.r, consecutive.color.g, consecutive.color.b, i);
                 }
-                if (endTime < Time.realtimeSinceStartup)
+                if (isMove && endTime < Time.realtimeSinceStartup)
                 {
                     if (affieCallBack != null)
                     {

@@ -92,10 +92,12 @@ public class OS_GemManage : MonoBehaviour
     /// <param name="changeValue">变化量</param>
     public void onGemChange(int changeValue)
     {
-        // Applies the change with no animation. Subscribers to the play-end event are not called.
+        // Applies the change with no animation, stopping any count-up still running. Subscribers to
+        // the play-end event are not called.
         int startNum = PlayerGem;
         int targetNum = startNum + changeValue;
         OS_User.Mange.changeGem(targetNum);
+        StopAllCoroutines();
         gemText.text = targetNum + string.Empty;
     }
 
@@ -126,9 +128,9 @@ public class OS_GemManage : MonoBehaviour
     IEnumerator doGradualChange(float startNum, int changeValue, int targetNum)
     {
         SoundManager.Manage.playEffectById(1003);
-        // This holds the direction, either +1 or -1. The change must not be zero, or the division
-        // fails.
-        int ascending = changeValue / Mathf.Abs(changeValue);
+        // This holds the direction, either +1 or -1. A change of zero counts as ascending and ends at
+        // once.
+        int ascending = changeValue < 0 ? -1 : 1;
         while (true)
         {
             startNum += Time.deltaTime * changeValue;
@@ -149,7 +151,8 @@ public class OS_GemManage : MonoBehaviour
                 }
             }
         }
-        gemText.text = targetNum + string.Empty;
+        // Ends on the saved total, in case a change was made while the gems were still flying.
+        gemText.text = PlayerGem + string.Empty;
         if (onPlayEndEvent != null)
         {
             onPlayEndEvent();
@@ -353,7 +356,7 @@ public class OS_GemManage : MonoBehaviour
                         }
                     }
 
-                    if (timer < Time.realtimeSinceStartup)
+                    if (!moveState.Equals(MoveState.Idle) && timer < Time.realtimeSinceStartup)
                     {
                         moveState = MoveState.Idle;
                     }

@@ -27,6 +27,15 @@ public class PlayTests
         Engine.Step(60);
         Assert.Equal(5, Play.Arena.surviveBuildingDic.Count);
         Assert.Equal(2, Play.Arena.CurrentTier);
+        // A popup that arrives, then is seen there after a hitch past its timeout, is pooled once.
+        Play.Pass();
+        Engine.Step(22);
+        Engine.Step(1, 0.1f);
+        Engine.Step(1, 1f);
+        Play.Pass();
+        Play.Pass();
+        Play.Pass();
+        Assert.Equal(3, GameObject.Find("Affie").transform.childCount);
     }
 
     [Fact]

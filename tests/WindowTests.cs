@@ -156,5 +156,15 @@ public class WindowTests
         Engine.Step(60);
         Assert.Equal("30", Play.Text("OS_GemManage(Clone)/Gem/Text"));
         Assert.Equal(1, ended);
+        // A change with no animation, made during a count-up or while the gems fly, is what stays shown.
+        OS_GemManage.Instance.onGemChange(-10, new Vector2(0, 0));
+        Engine.Step(10);
+        OS_GemManage.Instance.onGemChange(5);
+        Engine.Step(1);
+        Assert.Equal("25", Play.Text("OS_GemManage(Clone)/Gem/Text"));
+        OS_GemManage.Instance.onGemChange(10, new Vector2(0, 0));
+        OS_GemManage.Instance.onGemChange(5);
+        Engine.Step(200);
+        Assert.Equal("40", Play.Text("OS_GemManage(Clone)/Gem/Text"));
     }
 }

@@ -28,14 +28,15 @@ namespace UnityEngine
         /// <summary>Every component of type T on an active object in the scene.</summary>
         public static IEnumerable<T> All<T>() => objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>();
 
-        public static void Step(int frames = 1)
+        /// <summary>Runs frames of frameTime real seconds each; a longer one is a hitch.</summary>
+        public static void Step(int frames = 1, float frameTime = FrameTime)
         {
             for (int i = 0; i < frames; i++)
             {
                 frame++;
-                Time.realtimeSinceStartup += FrameTime;
-                Time.unscaledDeltaTime = FrameTime;
-                time += FrameTime * Time.timeScale;
+                Time.realtimeSinceStartup += frameTime;
+                Time.unscaledDeltaTime = frameTime;
+                time += frameTime * Time.timeScale;
                 RunStarts();
                 while (fixedTime + Time.fixedDeltaTime <= time + 1e-9)
                 {
@@ -44,7 +45,7 @@ namespace UnityEngine
                     Each("FixedUpdate");
                     Resume(c => c.wait is WaitForFixedUpdate);
                 }
-                Time.deltaTime = FrameTime * Time.timeScale;
+                Time.deltaTime = frameTime * Time.timeScale;
                 RunStarts();
                 Each("Update");
                 foreach (var inv in invokes.Where(v => v.due <= time + 1e-9).ToArray())
