@@ -57,8 +57,7 @@ public enum WindowID
 }
 
 /// <summary>
-/// These values are the ids passed to playEffectById. The windows pass 1001 (Button) and 1005
-/// (Turn) as bare numbers, so renumbering silently changes which sound plays.
+/// The sounds passed to playEffectById.
 /// </summary>
 public enum SoundClip
 {

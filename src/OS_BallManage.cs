@@ -38,7 +38,7 @@ public class OS_BallManage : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         baofaParticle.gameObject.SetActive(false);
-        SoundManager.Manage.playEffectById(2003);
+        SoundManager.Manage.playEffectById(SoundClip.Skill);
 
         // Drains the bar from 1 to 0 over consumeTime seconds, e.g. with 2 s the bar reads 0.5
         // after one second.
@@ -77,7 +77,7 @@ public class OS_BallManage : MonoBehaviour
                     broken.SetActive(true);
                     ballParent.gameObject.SetActive(false);
 
-                    SoundManager.Manage.playEffectById(2004);
+                    SoundManager.Manage.playEffectById(SoundClip.Die);
 
                     SingleClass<OS_GameManage>.Interface.doGameStop();
                     // The broken model stays shown for one second before doDie restores the ball
@@ -223,7 +223,7 @@ public class OS_BallManage : MonoBehaviour
                         // obstacle platform and bounces instead of dying.
                         if (consecutive >= 3)
                         { // 只需要 连，不需要判断 是否中心柱
-                            SoundManager.Manage.playEffectById(2005);
+                            SoundManager.Manage.playEffectById(SoundClip.Thump);
                             onColliderTerrace(terrace);
                             currentBuilding.onThroughCheckPoint(consecutive, true); // 连
                         }
@@ -245,7 +245,7 @@ public class OS_BallManage : MonoBehaviour
                     }
                     else
                     {
-                        SoundManager.Manage.playEffectById(2005);
+                        SoundManager.Manage.playEffectById(SoundClip.Thump);
                         // Invincible ball passes through platforms, counting each as another gap
                         // in the streak.
                         consecutive++;
@@ -257,11 +257,11 @@ public class OS_BallManage : MonoBehaviour
             {
                 if (CurrentBallState.Equals(BallState.Normalcy))
                 {
-                    SoundManager.Manage.playEffectById(2002);
+                    SoundManager.Manage.playEffectById(SoundClip.BreakUp);
                 }
                 else
                 {
-                    SoundManager.Manage.playEffectById(2005);
+                    SoundManager.Manage.playEffectById(SoundClip.Thump);
                 }
                 consecutive++;
                 currentBuilding.onThroughCheckPoint(consecutive, false); // 连
@@ -288,7 +288,7 @@ public class OS_BallManage : MonoBehaviour
         // A bounce ends the streak of consecutive gaps.
         consecutive = 0;
 
-        SoundManager.Manage.playEffectById(2001);
+        SoundManager.Manage.playEffectById(SoundClip.Hit);
     }
     private void OnTriggerExit(Collider collider)
     {

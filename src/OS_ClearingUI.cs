@@ -32,7 +32,7 @@ public class OS_ClearingUI : GameWindow
     /* 返回大厅 */
     void btnCallBack_Home()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         GA_Ctrl.JieSuan_GoHomeClick();
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ReturnToTheHall);
@@ -40,7 +40,7 @@ public class OS_ClearingUI : GameWindow
     /* 再来一次 */
     void btnCallBack_Replay()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         GA_Ctrl.JieSuan_RestarClick();
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena);

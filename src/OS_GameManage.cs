@@ -574,7 +574,7 @@ public class OS_GameManage : SingleClass<OS_GameManage>
     void onArenaBePromoted(object obj)
     {
         AdMgr.Instance.ShowInterAd(AD_TYPE.Game_Promoted);
-        SoundManager.Manage.playEffectById(3004);
+        SoundManager.Manage.playEffectById(SoundClip.Promoted);
         CurrentGameState = GameState.Stop;
         WindowManage.Manage.createWindow<OS_PromotedUI>(WindowID.OS_PromotedUI, (promotedUI) =>
         {

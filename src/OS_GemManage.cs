@@ -112,7 +112,7 @@ public class OS_GemManage : MonoBehaviour
         StopAllCoroutines();
         if (changeValue > 0)
         {
-            SoundManager.Manage.playEffectById(1004);
+            SoundManager.Manage.playEffectById(SoundClip.GemDisperse);
             // For gains, the count-up starts when the first flying gem arrives.
             playGetGemEffect(startPos, () => { StartCoroutine(doGradualChange(startNum, changeValue, targetNum)); });
         }
@@ -127,7 +127,7 @@ public class OS_GemManage : MonoBehaviour
     /// </summary>
     IEnumerator doGradualChange(float startNum, int changeValue, int targetNum)
     {
-        SoundManager.Manage.playEffectById(1003);
+        SoundManager.Manage.playEffectById(SoundClip.GemAdd);
         // This holds the direction, either +1 or -1. A change of zero counts as ascending and ends at
         // once.
         int ascending = changeValue < 0 ? -1 : 1;

@@ -80,14 +80,14 @@ public class OS_HallUIManage : MonoBehaviour
     /* 关卡模式 */
     void btnCallBack_Stage()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         OS_ArenaManage.Manage.setArenaType(ArenaType.StageMode);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena);
     }
     /* 无尽模式 */
     void btnCallBack_Endless()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         OS_ArenaManage.Manage.setArenaType(ArenaType.EndlessMode);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena);
     }

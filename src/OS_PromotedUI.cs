@@ -29,7 +29,7 @@ public class OS_PromotedUI : GameWindow
     /* 下一关 */
     void btnCallBack_Next()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         gameObject.SetActive(false);
         if (actionCallBack != null)
         {

@@ -29,7 +29,7 @@ public class OS_RiseAgainUI : GameWindow
     /* 继续 */
     void btnCallBack_Continue()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         GA_Ctrl.Fuhuo_ContinueClick();
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameContinue);
@@ -37,7 +37,7 @@ public class OS_RiseAgainUI : GameWindow
     /* 放弃 */
     void btnCallBack_GiveUp()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameClearing);
     }

@@ -32,7 +32,7 @@ public class OS_SkinUnlockUI : GameWindow
     /* 使用 */
     void btnCallBack_Use()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         GA_Ctrl.click_SkinUse(skinId + string.Empty);
         OS_User.Mange._useSkin = skinId;
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayChangeSkin, skinId);
@@ -41,7 +41,7 @@ public class OS_SkinUnlockUI : GameWindow
     /* 关闭 */
     void btnCallBack_Close()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         closeSkinUnlock();
     }
 

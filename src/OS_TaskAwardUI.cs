@@ -77,7 +77,7 @@ public class OS_TaskAwardUI : GameWindow
     /* 双倍 */
     public void btnCallBack_Double()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         AdMgr.Instance.ShowRewardVideoAd(AD_TYPE.Reward_Task, onResulit_Double);
         GA_Ctrl.Task_VideoWatchClick();
         // The mask blocks further clicks while the ad runs.
@@ -104,7 +104,7 @@ public class OS_TaskAwardUI : GameWindow
     /* 返回 */
     public void btnCallBack_Back()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         mask.SetActive(true);
         closeTaskAward();
     }

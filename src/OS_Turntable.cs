@@ -144,7 +144,7 @@ public class OS_Turntable : GameWindow
 
     void btnCallBack_Reward()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         AdMgr.Instance.ShowRewardVideoAd(AD_TYPE.Reward_Turntable, onResulit_Reward);
         GA_Ctrl.Turn_VideoWatchClick();
         /* 播放视频 */
@@ -167,7 +167,7 @@ public class OS_Turntable : GameWindow
     }
     void btnCallBack_Next()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById(SoundClip.Button);
         btnAry.SetActive(false);
         // actionCallBack receives true only when the player pressed Next instead of watching the
         // ad.
@@ -276,7 +276,7 @@ public class OS_Turntable : GameWindow
             if (angle > 45)
             {
                 angle = 0;
-                SoundManager.Manage.playEffectById(1005);
+                SoundManager.Manage.playEffectById(SoundClip.Turn);
             }
         }
     }

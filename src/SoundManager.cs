@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays sound effects on one AudioSource. An id is a SoundClip value, and its clip is
-/// Resources/Sound/&lt;SoundClip name&gt;.
+/// Plays sound effects on one AudioSource. The clip of a SoundClip is Resources/Sound/&lt;SoundClip name&gt;.
 /// </summary>
 public class SoundManager : BaseManage<SoundManager>
 {
@@ -22,18 +21,18 @@ public class SoundManager : BaseManage<SoundManager>
         }
     }
 
-    Dictionary<int, AudioClip> clipDic;
+    Dictionary<SoundClip, AudioClip> clipDic;
 
     SoundManager()
     {
-        clipDic = new Dictionary<int, AudioClip>();
+        clipDic = new Dictionary<SoundClip, AudioClip>();
     }
 
-    public void playEffectById(int id)
+    public void playEffectById(SoundClip id)
     {
         if (!clipDic.ContainsKey(id))
         {
-            clipDic.Add(id, Resources.Load<AudioClip>("Sound/" + (SoundClip)id));
+            clipDic.Add(id, Resources.Load<AudioClip>("Sound/" + id));
         }
         audioSource.PlayOneShot(clipDic[id]);
     }
