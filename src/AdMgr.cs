@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class AdMgr
 {
-	public AdMgr() { }
 	private static AdMgr _instance = null;
 	public static AdMgr Instance
 	{

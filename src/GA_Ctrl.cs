@@ -4,7 +4,6 @@ using NativeConnect;
 /// </summary>
 public class GA_Ctrl
 {
-	public GA_Ctrl() { }
 	public static void click_Share()
 	{
 		Connect.PostEvent("HomeScreen", "Click", "Share");

@@ -129,7 +129,7 @@ public class OS_BattleUIManage : MonoBehaviour
         {
             barValue++;
             // Progress is gaps passed over ToPoint, clamped, e.g. 6 of 12 gives 0.5.
-            bar.fillAmount = Mathf.Clamp01(barValue / (OS_ArenaManage.Manage.ToPoint * 1f));
+            bar.fillAmount = Mathf.Clamp01(barValue / OS_ArenaManage.Manage.ToPoint);
 
             // The guidance hint hides itself once more than three gaps are passed.
             if (guidance.gameObject.activeSelf && barValue > 3)

@@ -30,9 +30,7 @@ public class OS_BuildingManage : BaseManage<OS_BuildingManage>
             {
                 buildingPrefabs = Resources.Load<GameObject>("Building/OS_Building");
             }
-            GameObject temp = null;
-            temp = GameObject.Instantiate(buildingPrefabs); // Instantiate
-            building = temp.GetComponent<OS_Building>();
+            building = GameObject.Instantiate(buildingPrefabs).GetComponent<OS_Building>();
         }
 
         return building;

@@ -87,7 +87,7 @@ public class OS_TaskAwardUI : GameWindow
     {
         if (resulit)
         {
-            GA_Ctrl.RewardCount(("TaskVideoWatch"));
+            GA_Ctrl.RewardCount("TaskVideoWatch");
             // For example, 20 becomes 40. closeTaskAward gives whatever awardNum holds at that
             // point.
             awardNum = 2 * awardNum;

@@ -122,7 +122,7 @@ public class OS_Turntable : GameWindow
                 go2 = go;
             else
             {
-                go2 = Instantiate(go) as GameObject;
+                go2 = Instantiate(go);
                 go2.transform.SetParent(content, false);
             }
 
@@ -154,7 +154,7 @@ public class OS_Turntable : GameWindow
     {
         if (resulit)
         {
-            GA_Ctrl.RewardCount(("TurnVideoWatch"));
+            GA_Ctrl.RewardCount("TurnVideoWatch");
             itemAry[awardIndex].changeGemNum();
             StartCoroutine(doChangeSacle());
         }

@@ -5,7 +5,6 @@ namespace ZALNERIO
 {
 	public class IAPCtrl : MonoBehaviour
 	{
-		public IAPCtrl() { }
 		private void Awake() { }
 
 		/// <summary>
