@@ -38,8 +38,7 @@ public class OS_AffieManage : SingleClass<OS_AffieManage>
     /// </summary>
     public void showAffie(int score, int num)
     {
-        Affie temp = createRole();
-        temp.show(score, num, affiePutinCemetery);
+        createRole().show(score, num, affiePutinCemetery);
     }
 
     Affie createRole()

@@ -268,8 +268,7 @@ public class OS_ArenaManage
     {
         if (surviveBuildingDic.ContainsKey(key))
         {
-            OS_Building temp = surviveBuildingDic[key];
-            temp.destroyBuilding();
+            surviveBuildingDic[key].destroyBuilding();
             surviveBuildingDic[key] = null;
             surviveBuildingDic.Remove(key);
             if (isChangeTier)

@@ -46,8 +46,7 @@ public class OS_BallManage : MonoBehaviour
         while (timer > 0)
         {
             timer -= Time.deltaTime;
-            var specificValue = timer / consumeTime;
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayEnergyChange, specificValue);
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayEnergyChange, timer / consumeTime);
             yield return new WaitForEndOfFrame();
         }
         // Resetting energy reports 0 to the bar before the state returns to Normalcy.
@@ -158,8 +157,7 @@ public class OS_BallManage : MonoBehaviour
         {
             _energy = value;
             // Integer energy over a float max gives the bar fraction, e.g. 5 / 20 = 0.25.
-            var value_temp = _energy / energyMax;
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayEnergyChange, value_temp);
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayEnergyChange, _energy / energyMax);
             if (_energy >= energyMax)
             {
                 CurrentBallState = BallState.InvincibleState;

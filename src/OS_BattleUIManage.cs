@@ -142,8 +142,7 @@ public class OS_BattleUIManage : MonoBehaviour
     {
         // The event argument must be a boxed float; the same bar image shows energy in endless
         // mode and progress in stage mode.
-        float value = (float)obj;
-        bar.fillAmount = value;
+        bar.fillAmount = (float)obj;
     }
 
     public void doRiseAgain()

@@ -125,8 +125,7 @@ public class OS_Building : MonoBehaviour
     {
         if (que.Count > 0)
         {
-            OS_Terrace temp = que.Dequeue();
-            temp.destroyTerrace(() =>
+            que.Dequeue().destroyTerrace(() =>
             {
                 remainTerrace--;
                 // The ContainsKey check skips removal if the level was already cleared from the
@@ -154,8 +153,7 @@ public class OS_Building : MonoBehaviour
         {
             if (terraceQue.Count > 0)
             {
-                OS_Terrace temp = terraceQue.Dequeue();
-                temp.destroyTerrace();
+                terraceQue.Dequeue().destroyTerrace();
             }
         }
     }

@@ -107,8 +107,7 @@ public class OS_CameraManage : MonoBehaviour {
 
     private void onPlayRapidDrop(object obj)
     {
-        bool temp = (bool)obj;
-        if (temp)
+        if ((bool)obj)
         {
             accelerationParticle.SetActive(true);
             // bgmainModule is a struct but wraps the live particle system, so setting it here
@@ -131,8 +130,7 @@ public class OS_CameraManage : MonoBehaviour {
         {
             var x = initVec.x + (-1f + 2 * Random.value) * 0.6f;
             var y = initVec.y + (-1f + 2 * Random.value) * 0.6f;
-            Vector3 lp = new Vector3(x, y, 0);
-            transform.localEulerAngles = lp;
+            transform.localEulerAngles = new Vector3(x, y, 0);
 
             yield return new WaitForEndOfFrame();
             // Shake time is scaled, so while the game is held at timeScale 0 the shake never ends.
@@ -210,8 +208,7 @@ public class OS_CameraManage : MonoBehaviour {
     {
         if (!bgTextureDic.ContainsKey(textureId))
         {
-            Texture temp = Resources.Load<Texture>(string.Format("BgTexture/OS_texture_{0:D}", textureId));
-            bgTextureDic.Add(textureId, temp);
+            bgTextureDic.Add(textureId, Resources.Load<Texture>(string.Format("BgTexture/OS_texture_{0:D}", textureId)));
         }
 
         // Accessing material makes a per-renderer copy on first use.

@@ -424,8 +424,7 @@ public class OS_GameManage : SingleClass<OS_GameManage>
     void gameToContinue(object obj)
     {
         OS_ArenaManage.Manage.onContinue();
-        Vector3 pos = new Vector3(0.6f, OS_ArenaManage.Manage.getContinuePoint, 0f);
-        ballManage.transform.position = pos;
+        ballManage.transform.position = new Vector3(0.6f, OS_ArenaManage.Manage.getContinuePoint, 0f);
         CurrentGameState = GameState.InGame;
         OS_User.Mange.RiseAgainCount++;
         OS_User.Mange._gameIntervalNum = 0;

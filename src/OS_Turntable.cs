@@ -137,8 +137,7 @@ public class OS_Turntable : GameWindow
             else
                 color = Color.white;
 
-            TurntableItem item = new TurntableItem(go2, color);
-            itemAry[i] = item;
+            itemAry[i] = new TurntableItem(go2, color);
         }
     }
 
