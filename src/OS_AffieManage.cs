@@ -38,27 +38,27 @@ public class OS_AffieManage : SingleClass<OS_AffieManage>
     /// </summary>
     public void showAffie(int score, int num)
     {
-        createRole().show(score, num, affiePutinCemetery);
+        createAffie().show(score, num, affiePutinCemetery);
     }
 
-    Affie createRole()
+    Affie createAffie()
     {
-        Affie temp = null;
+        Affie affie = null;
 
         if (affieCemetery.Count > 0)
         {
-            temp = affieCemetery.Dequeue();
+            affie = affieCemetery.Dequeue();
         }
         else
         {
             // The Affie component is added at runtime because the prefab does not carry it.
             GameObject go = Instantiate(affiePrefab);
-            temp = go.AddComponent<Affie>();
-            temp.transform.SetParent(transform, false);
+            affie = go.AddComponent<Affie>();
+            affie.transform.SetParent(transform, false);
         }
 
-        temp.gameObject.SetActive(true);
-        return temp;
+        affie.gameObject.SetActive(true);
+        return affie;
     }
 
     void affiePutinCemetery(Affie affie)
@@ -135,11 +135,11 @@ public class OS_AffieManage : SingleClass<OS_AffieManage>
                     // The speed is distance / 0.5, so the rise takes about half a second, well
                     // within the timeout.
                     rectTm.anchoredPosition = Vector2.MoveTowards(rectTm.anchoredPosition, targetPos, (distance / 0.5f) * Time.deltaTime);
-                    float i = Vector2.Distance(rectTm.anchoredPosition, targetPos) / distance;
+                    float alpha = Vector2.Distance(rectTm.anchoredPosition, targetPos) / distance;
                     // Alpha fades with remaining distance but never drops below 0.6.
-                    i = Mathf.Max(i, 0.6f);
-                    scoreText.color = new Color(scoreText.color.r, scoreText.color.g, scoreText.color.b, i);
-                    consecutive.color = new Color(consecutive.color.r, consecutive.color.g, consecutive.color.b, i);
+                    alpha = Mathf.Max(alpha, 0.6f);
+                    scoreText.color = new Color(scoreText.color.r, scoreText.color.g, scoreText.color.b, alpha);
+                    consecutive.color = new Color(consecutive.color.r, consecutive.color.g, consecutive.color.b, alpha);
                 }
                 if (isMove && endTime < Time.realtimeSinceStartup)
                 {

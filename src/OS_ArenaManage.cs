@@ -157,13 +157,13 @@ public class OS_ArenaManage
         if (lastArenaLeve != arenaTempId)
         {
             lastArenaLeve = arenaTempId;
-            ArenaLayoutData temp = DataManage.Manage.getTable<ArenaLayoutData>().getData(lastArenaLeve);
-            fraction = CurrentArenaType.Equals(ArenaType.StageMode) ? OS_User.Mange._arenaLevel : temp.fraction;
+            ArenaLayoutData layoutData = DataManage.Manage.getTable<ArenaLayoutData>().getData(lastArenaLeve);
+            fraction = CurrentArenaType.Equals(ArenaType.StageMode) ? OS_User.Mange._arenaLevel : layoutData.fraction;
 
             checkPointDic.Clear();
-            for (int i = 0; i < temp.parameterArray.Length; i++)
+            for (int i = 0; i < layoutData.parameterArray.Length; i++)
             {
-                CheckPointData data = DataManage.Manage.getTable<CheckPointData>().getData(temp.parameterArray[i]);
+                CheckPointData data = DataManage.Manage.getTable<CheckPointData>().getData(layoutData.parameterArray[i]);
                 saveArenaData(data);
             }
         }
@@ -177,10 +177,10 @@ public class OS_ArenaManage
         // Keys are 1-based and consecutive; one CheckPointData is added repeatedly until the key
         // reaches its distribution, so with 3 entries already and distribution 6 it fills keys 4
         // to 6.
-        int mey = checkPointDic.Count + 1;
-        checkPointDic.Add(mey, data);
+        int key = checkPointDic.Count + 1;
+        checkPointDic.Add(key, data);
 
-        if (mey < data.distribution)
+        if (key < data.distribution)
         {
             saveArenaData(data);
         }
@@ -200,15 +200,15 @@ public class OS_ArenaManage
             // random.
             tempId = UnityEngine.Random.Range(1, DataManage.Manage.getTable<ArenaLayoutData>().table.Count);
         }
-        ArenaLayoutData temp = DataManage.Manage.getTable<ArenaLayoutData>().getData(tempId);
+        ArenaLayoutData layoutData = DataManage.Manage.getTable<ArenaLayoutData>().getData(tempId);
         //改变背景颜色
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ChangeBackground, temp.background);
+        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ChangeBackground, layoutData.background);
 
         // Skin ids are offset by 3000 from their item table ids.
         ItemData ballSkinData = DataManage.Manage.getTable<ItemData>().getData(OS_User.Mange._useSkin - 3000);
 
         //改变障碍颜色
-        BaseManage<OS_TerraceMaterialManage>.Manage.setMatericalColor(temp.obstacleColor, temp.obstacleHDR, temp.securityHDR, ballSkinData.color);
+        BaseManage<OS_TerraceMaterialManage>.Manage.setMatericalColor(layoutData.obstacleColor, layoutData.obstacleHDR, layoutData.securityHDR, ballSkinData.color);
     }
 
     /// <summary>
@@ -243,11 +243,11 @@ public class OS_ArenaManage
 
     void createBuilding(int checkPointDicKey, int tier, bool isPointTier = false)
     {
-        OS_Building temp = BaseManage<OS_BuildingManage>.Manage.createBuilding();
-        temp.transform.SetParent(AllBuilding, false);
-        temp.initBuilding(checkPointDic[checkPointDicKey], tier, isPointTier);
+        OS_Building building = BaseManage<OS_BuildingManage>.Manage.createBuilding();
+        building.transform.SetParent(AllBuilding, false);
+        building.initBuilding(checkPointDic[checkPointDicKey], tier, isPointTier);
         // Add throws if the tier is already alive, so every tier number must be unique.
-        surviveBuildingDic.Add(tier, temp);
+        surviveBuildingDic.Add(tier, building);
     }
 
     /// <summary>

@@ -331,29 +331,29 @@ public class OS_BallManage : MonoBehaviour
         // kinematic body, and FreeFall is left to gravity.
         if (CurrentBallState.Equals(BallState.Normalcy)||CurrentBallState.Equals(BallState.InvincibleState))
         {
-            var temp = rb.velocity;
+            var velocity = rb.velocity;
             if (CurrentBallState.Equals(BallState.InvincibleState))
             {
-                temp.y = -8;
+                velocity.y = -8;
             }
             else
             {
                 if (consecutive >= 3)
                 {
                     // A streak of three or more forces -6, which also turns rapid drop on below.
-                    temp.y = -6;
+                    velocity.y = -6;
                 }
                 else
                 {
                     // Caps falling speed at 5 without touching upward bounce speed.
-                    temp.y = Mathf.Max(-5, temp.y);
+                    velocity.y = Mathf.Max(-5, velocity.y);
                 }
             }
-            rb.velocity = temp;
+            rb.velocity = velocity;
 
             // Rapid drop is on whenever the set vertical speed is at or below -6, so it is
             // reasserted every physics step.
-            IsRapidDrop = temp.y <= -6;
+            IsRapidDrop = velocity.y <= -6;
         }
     }
 

@@ -81,9 +81,9 @@ public class OS_BattleUIManage : MonoBehaviour
     private void onFullScreenAdapatation()
     {
         // On full-screen devices the content is moved 50 units down.
-        var temp = content.anchoredPosition;
-        temp.y -= 50;
-        content.anchoredPosition = temp;
+        var pos = content.anchoredPosition;
+        pos.y -= 50;
+        content.anchoredPosition = pos;
     }
 
 

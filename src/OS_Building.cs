@@ -55,7 +55,7 @@ public class OS_Building : MonoBehaviour
     public void initBuilding(CheckPointData cpData, int level, bool endLevel = false)
     {
         this.level = level;
-        ParameterData temp = DataManage.Manage.getTable<ParameterData>().getData(cpData.parameterId);
+        ParameterData parameterData = DataManage.Manage.getTable<ParameterData>().getData(cpData.parameterId);
 
         gameObject.name = level + string.Empty;
 
@@ -66,12 +66,12 @@ public class OS_Building : MonoBehaviour
         transform.localEulerAngles = new Vector3(0, cpData.yInterval, 0);
         // remainTerrace counts segments still falling; the level is removed from the survive
         // dictionary only when it reaches zero.
-        this.remainTerrace = temp.TerraceDataAry.Length;
+        this.remainTerrace = parameterData.TerraceDataAry.Length;
         this._endLevel = endLevel;
 
-        for (int i = 0; i < temp.TerraceDataAry.Length; i++)
+        for (int i = 0; i < parameterData.TerraceDataAry.Length; i++)
         {
-            createTerrace(temp.TerraceDataAry[i]);
+            createTerrace(parameterData.TerraceDataAry[i]);
         }
 
         // The collider is turned off when the ball passes, so re-enabling it here matters when a
@@ -83,21 +83,21 @@ public class OS_Building : MonoBehaviour
     void createTerrace(int[] intArray)
     {
         OS_TerraceData terraceData = new OS_TerraceData(intArray);
-        TerraceType tempType = terraceData.type == 1 ? TerraceType.Obstacle : TerraceType.Security;
-        OS_Terrace temp = BaseManage<OS_TerraceManage>.Manage.createTerrace(tempType, terraceData.tempId);
-        temp.transform.SetParent(annulus, false);
+        TerraceType terraceType = terraceData.type == 1 ? TerraceType.Obstacle : TerraceType.Security;
+        OS_Terrace terrace = BaseManage<OS_TerraceManage>.Manage.createTerrace(terraceType, terraceData.tempId);
+        terrace.transform.SetParent(annulus, false);
 
         TerraceMaterialType materialType;
         // The final level uses the bottom material for every segment, whatever its type.
         if (EndLevel)
             materialType = TerraceMaterialType.Bottom;
-        else if (tempType.Equals(TerraceType.Security))
+        else if (terraceType.Equals(TerraceType.Security))
             materialType = TerraceMaterialType.Security;
         else
             materialType = TerraceMaterialType.Obstacle;
 
-        temp.init(tempType, materialType, terraceData);
-        terraceQue.Enqueue(temp);
+        terrace.init(terraceType, materialType, terraceData);
+        terraceQue.Enqueue(terrace);
     }
 
     public void onThroughCheckPoint(int consecutive, bool isChangeColor = false)

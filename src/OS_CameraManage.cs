@@ -99,8 +99,8 @@ public class OS_CameraManage : MonoBehaviour {
     {
         transform.position = initPos;
         // Clamps the level to 1..Count-1 so a new or overflowing level still maps to a table row.
-        int level0 = Mathf.Clamp(OS_User.Mange._arenaLevel, 1, DataManage.Manage.getTable<ArenaLayoutData>().table.Count-1);
-        var data = DataManage.Manage.getTable<ArenaLayoutData>().getData(level0);
+        int level = Mathf.Clamp(OS_User.Mange._arenaLevel, 1, DataManage.Manage.getTable<ArenaLayoutData>().table.Count-1);
+        var data = DataManage.Manage.getTable<ArenaLayoutData>().getData(level);
         setBgTexture(data.background);
 
     }

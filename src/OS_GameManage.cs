@@ -125,7 +125,7 @@ public class OS_GameManage : SingleClass<OS_GameManage>
                         // The ad type records whether the player died after using every revive or
                         // after turning a revive down. Both paths bring the banner back once the
                         // interstitial closes.
-                        if (isAlreadyRiseAgain >= maxRiseAgainCount)
+                        if (riseAgainCount >= maxRiseAgainCount)
                         {
                             AdMgr.Instance.ShowInterAd(AD_TYPE.Game_Death_Revive_Useup, () =>
                             {
@@ -171,11 +171,11 @@ public class OS_GameManage : SingleClass<OS_GameManage>
 
     #region 相关功能
     /// <summary>
-    /// A round allows two revives. isAlreadyRiseAgain counts revives used in the current round and
+    /// A round allows two revives. riseAgainCount counts revives used in the current round and
     /// is reset in onClearing.
     /// </summary>
     int maxRiseAgainCount = 2;
-    int isAlreadyRiseAgain = 0;
+    int riseAgainCount = 0;
     float enterArenaTime = 0f;
     float firstStarGame = 0f;
     #endregion
@@ -407,7 +407,7 @@ public class OS_GameManage : SingleClass<OS_GameManage>
     {
         CurrentGameState = GameState.Stop;
         battleManage.hideMain();
-        if (isAlreadyRiseAgain >= maxRiseAgainCount)
+        if (riseAgainCount >= maxRiseAgainCount)
         {
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameClearing);
         }
@@ -428,8 +428,8 @@ public class OS_GameManage : SingleClass<OS_GameManage>
         CurrentGameState = GameState.InGame;
         OS_User.Mange.RiseAgainCount++;
         OS_User.Mange._gameIntervalNum = 0;
-        isAlreadyRiseAgain++;
-        if (isAlreadyRiseAgain >= maxRiseAgainCount)
+        riseAgainCount++;
+        if (riseAgainCount >= maxRiseAgainCount)
         {
             AdMgr.Instance.ShowRewardVideoAd(AD_TYPE.Game_Revive, null);
         }
@@ -549,7 +549,7 @@ public class OS_GameManage : SingleClass<OS_GameManage>
         #region 清空信息
         PlayScore = 0;//重新计算分数
         gemCount = 0;//重置金币
-        isAlreadyRiseAgain = 0;
+        riseAgainCount = 0;
         #endregion
         #region GA结算
         GA_Ctrl.click_Mode(OS_ArenaManage.Manage.CurrentArenaType.Equals(ArenaType.StageMode) ?

@@ -128,15 +128,14 @@ public class OS_GemManage : MonoBehaviour
     IEnumerator doGradualChange(float startNum, int changeValue, int targetNum)
     {
         SoundManager.Manage.playEffectById(SoundClip.GemAdd);
-        // This holds the direction, either +1 or -1. A change of zero counts as ascending and ends at
-        // once.
-        int ascending = changeValue < 0 ? -1 : 1;
+        // Either +1 or -1. A change of zero counts as upward and ends at once.
+        int direction = changeValue < 0 ? -1 : 1;
         while (true)
         {
             startNum += Time.deltaTime * changeValue;
             yield return new WaitForEndOfFrame();
             gemText.text = ((int)startNum) + string.Empty;
-            if (ascending > 0)
+            if (direction > 0)
             {
                 if (startNum >= targetNum)
                 {
@@ -250,9 +249,9 @@ public class OS_GemManage : MonoBehaviour
             Vector2 inCirclePos;
             Vector2 initPos;
             Vector2 terminationPoint;
-            float moveTime;
+            float moveSpeed;
             Action onMoveEndCallBack;
-            float secondMoveTime;
+            float secondMoveSpeed;
             float timer;
             MoveState _moveState = MoveState.Idle;
 
@@ -290,7 +289,7 @@ public class OS_GemManage : MonoBehaviour
                             break;
                         case MoveState.SecondMove:
                             targetPos = initPos + new Vector2(UnityEngine.Random.Range(-40, 40), UnityEngine.Random.Range(-40, 40));
-                            setMoveData(targetPos, terminationPoint, secondMoveTime);
+                            setMoveData(targetPos, terminationPoint, secondMoveSpeed);
                             break;
                     }
                     _moveState = value;
@@ -300,9 +299,9 @@ public class OS_GemManage : MonoBehaviour
             public void init(int index, Vector2 endPos, Action onMoveEndCallBack)
             {
                 // The items sit 60 degrees apart, starting at -30. Index 2, for example, is at 90
-                // degrees, straight up. Each later index also travels 0.1 slower.
+                // degrees, straight up. Each later index also makes its second move a bit faster.
                 int angle = (index * 60) - 30;
-                secondMoveTime = (index * 0.1f) + 2;
+                secondMoveSpeed = (index * 0.1f) + 2;
                 inCirclePos.x = r * Mathf.Cos(angle * Mathf.PI / 180);
                 inCirclePos.y = r * Mathf.Sin(angle * Mathf.PI / 180);
                 terminationPoint = endPos;
@@ -325,7 +324,7 @@ public class OS_GemManage : MonoBehaviour
                 distance = Vector2.Distance(startPos, endPos);
                 // The speed is distance times playSpeed, so the travel time stays near 1/playSpeed
                 // seconds whatever the distance. A factor of 2 gives about 0.5 seconds.
-                moveTime = distance * playSpeed;
+                moveSpeed = distance * playSpeed;
             }
 
             private void Update()
@@ -345,7 +344,7 @@ public class OS_GemManage : MonoBehaviour
                     }
                     else
                     {
-                        rectTm.anchoredPosition = Vector2.MoveTowards(rectTm.anchoredPosition, targetPos, moveTime * Time.deltaTime);
+                        rectTm.anchoredPosition = Vector2.MoveTowards(rectTm.anchoredPosition, targetPos, moveSpeed * Time.deltaTime);
                         if (moveState.Equals(MoveState.SecondMove))
                         {
                             // The item shrinks as it nears the counter, but never below 0.8 of its

@@ -109,8 +109,8 @@ public class OS_Turntable : GameWindow
         rewardObj = btnAry.transform.GetChild(0).gameObject;
         rewardObj.SetActive(AdMgr.Instance.isEnabledAd(AD_TYPE.Reward_Turntable));
 
-        Button continueBtn = rewardObj.GetComponent<Button>();
-        continueBtn.onClick.AddListener(btnCallBack_Reward);
+        Button rewardBtn = rewardObj.GetComponent<Button>();
+        rewardBtn.onClick.AddListener(btnCallBack_Reward);
         Button nextBtn = btnAry.transform.GetChild(1).GetComponent<Button>();
         nextBtn.onClick.AddListener(btnCallBack_Next);
 
